@@ -3,7 +3,7 @@ using UnityEngine.PostProcessing;
 
 
 /// <summary>
-/// Turns post-processing on for the camera when asked.
+/// Turns post-processing on or off for the camera when asked.
 /// </summary>
 public class CameraRemoveEffects : MonoBehaviour {
     PostProcessingBehaviour myPostProcessor;
@@ -15,6 +15,7 @@ public class CameraRemoveEffects : MonoBehaviour {
 
     public void RemoveEffects()
     {
+        myPostProcessor.enabled = false;
     }
 
     /// <summary>

@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine stand-in is static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the game afresh: no objects, no saves, the build list of Scenes.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        Scenes.UseBuildList();
+        Debug.logToConsole = false;
+        UnityEngine.Random.InitState(7);
+    }
+
+    protected static GameManager gameManager => GameManager.instance;
+    protected static Rewired.Player input => Rewired.ReInput.players.GetPlayer(0);
+    protected static string scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>A level reached from the map: the GameManager as LevelSelect leaves it, with 3 lives
+    /// and no coins, then the level's first frame.</summary>
+    protected static void PlayLevel(string level)
+    {
+        Host.Build(() => Scenes.GameManager());
+        GameManager.instance.ResetLevelData();
+        GameManager.instance.currentLives = 3;
+        GameManager.instance.currentCoins = 0;
+        Host.LoadScene(level);
+        Host.Frame();
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+    protected static GameObject Named(string name) => GameObject.Find(name);
+    protected static string TextOf(string name) => Named(name).GetComponent<Text>().text;
+
+    /// <summary>Builds objects into the running scene, as if they had been in its file.</summary>
+    protected static T Build<T>(Func<T> build)
+    {
+        T made = default;
+        Host.Build(() => made = build());
+        return made;
+    }
+
+    protected static void RunUntilScene(string name, float maxSeconds = 10)
+    {
+        for (float t = 0; t < maxSeconds && scene != name; t += 1 / 60f) Host.Frame();
+        Assert.Equal(name, scene);
+    }
+
+    protected static void Touch(Component a, Component b, string message = "OnTriggerEnter2D") => Host.Contact(a.gameObject, b.gameObject, message);
+}
