@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -53,4 +55,34 @@ public abstract class GameTest
     }
 
     protected static void Touch(Component a, Component b, string message = "OnTriggerEnter2D") => Host.Contact(a.gameObject, b.gameObject, message);
+}
+
+public static class Inspector
+{
+    /// <summary>Fills the empty inspector fields of a script as a scene file would: sounds, images,
+    /// animators and other components on children, points and objects at the script's place,
+    /// blank sprites, one text per language.</summary>
+    public static T Fill<T>(this T script) where T : MonoBehaviour
+    {
+        for (var type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+        {
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(script) != null) continue;
+                object value = null;
+                if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform))
+                {
+                    var go = new GameObject(f.Name);
+                    go.transform.position = script.transform.position;
+                    value = f.FieldType == typeof(GameObject) ? go : go.transform;
+                }
+                else if (f.FieldType == typeof(Sprite)) value = new Sprite(f.Name);
+                else if (f.FieldType == typeof(string[])) value = Scenes.Languages.Select(l => f.Name + " " + l).ToArray();
+                else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly == typeof(GameObject).Assembly)
+                    value = Host.Child(script.gameObject, f.Name).AddComponent(f.FieldType);
+                if (value != null) f.SetValue(script, value);
+            }
+        }
+        return script;
+    }
 }

@@ -82,9 +82,13 @@ namespace UnityEngine
             else if (!was && activeInHierarchy) Host.Activated(this);
         }
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type componentType)
         {
-            var c = new T { gameObject = this, name = name };
+            var c = (Component)Activator.CreateInstance(componentType);
+            c.gameObject = this;
+            c.name = name;
             components.Add(c);
             Host.Added(c);
             return c;
