@@ -48,6 +48,16 @@ public abstract class GameTest
         return made;
     }
 
+    /// <summary>An object of the running scene with the script and a box collider; its fields are
+    /// set after Awake, before its Start.</summary>
+    protected static T Spawn<T>(string name, float x = 0, float y = 0) where T : Component, new() => Build(() =>
+    {
+        var script = Scenes.Add<T>(name);
+        if (script.GetComponent<Collider2D>() == null) script.gameObject.AddComponent<BoxCollider2D>();
+        script.transform.position = new Vector3(x, y, 0);
+        return script;
+    });
+
     protected static void RunUntilScene(string name, float maxSeconds = 10)
     {
         for (float t = 0; t < maxSeconds && scene != name; t += 1 / 60f) Host.Frame();

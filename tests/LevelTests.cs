@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
 
@@ -46,13 +47,10 @@ public class LevelTests : GameTest
         PlayLevel("Level3");
         var player = Find<PlayerController>();
         var manager = Find<LevelManager>();
-        var rock = Build(() => Scenes.Add<ResetOnRespawn>("Rock"));
-        rock.transform.position = new Vector3(5, 5, 0);
-        var checkpoint = Build(() => Scenes.Add<CheckpointController>("Checkpoint"));
+        var rock = Spawn<ResetOnRespawn>("Rock", 5, 5);
+        var checkpoint = Spawn<CheckpointController>("Checkpoint", 20);
         checkpoint.gameObject.AddComponent<SpriteRenderer>();
         checkpoint.gameObject.AddComponent<AudioSource>();
-        checkpoint.gameObject.AddComponent<BoxCollider2D>();
-        checkpoint.transform.position = new Vector3(20, 0, 0);
         Host.Frame();
         rock.transform.position = new Vector3(9, 9, 0);
         Touch(player, checkpoint);
@@ -89,6 +87,7 @@ public class LevelTests : GameTest
             Scenes.Level(3);
             var box = Scenes.Add<TreasureBoxController>("TreasureBox");
             box.transform.position = new Vector3(3, 0, 0);
+            box.gameObject.AddComponent<BoxCollider2D>();
             box.gameObject.AddComponent<Rigidbody2D>();
             box.gameObject.AddComponent<SpriteRenderer>();
             box.gameObject.AddComponent<AudioSource>();
@@ -120,5 +119,260 @@ public class LevelTests : GameTest
         Host.Frame();
         Assert.Null(Named("TreasureBox"));
         Assert.Null(Named("BonusLevelEnter"));
+    }
+
+    [Fact]
+    public void J11_HudShowsHealthCoinsAndLivesAndClearsTheSpeech()
+    {
+        PlayLevel("Level0");
+        var manager = Find<LevelManager>();
+        Assert.Equal(2, manager.dayTime);
+        Assert.Equal(manager.heartFull, manager.heart3.sprite);
+        Assert.Equal("0", TextOf("CoinText"));
+        Assert.Equal("x3", TextOf("LivesText"));
+
+        manager.AddCoins();
+        Assert.Equal("1", TextOf("CoinText"));
+        Assert.True(Named("CoinText").transform.localScale.x > 1);
+        Host.RunFor(0.3f);
+        Assert.Equal(1f, Named("CoinText").transform.localScale.x);
+
+        manager.HurtPlayer(2);
+        Assert.Equal(manager.heartEmpty, manager.heart2.sprite);
+        manager.AddHealth(5);
+        Assert.Equal(3, manager.currentHealth);
+
+        manager.textToDisplay = "Hello";
+        manager.UpdateSpeechText();
+        Assert.Equal("Hello", TextOf("SpeechText"));
+        Host.RunFor(3.5f);
+        Assert.Equal("Hello", TextOf("SpeechText"));
+        Host.RunFor(0.5f);
+        Assert.Equal("", TextOf("SpeechText"));
+    }
+
+    [Fact]
+    public void HudRules_HundredCoinsGiveALifeAndLivesStopAt999()
+    {
+        PlayLevel("Level3");
+        var manager = Find<LevelManager>();
+        manager.HurtPlayer(2);
+        Host.RunFor(0.5f);
+        manager.coinCount = 99;
+        manager.AddCoins();
+        Assert.Equal(0, manager.coinCount);
+        Assert.Equal("x4", TextOf("LivesText"));
+        Assert.Equal(3, manager.currentHealth);
+        Assert.Equal(4, gameManager.currentLives);
+
+        manager.currentLives = 999;
+        manager.AddLives(1);
+        Assert.Equal(999, manager.currentLives);
+        manager.AddHealth(-5);
+        Assert.Equal(0, manager.currentHealth);
+    }
+
+    [Fact]
+    public void HeroRules_PlatformsCarryTheHeroAndStompsBounceIt()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var mover = Build(() =>
+        {
+            var m = Scenes.Add<MovingObject>("Mover");
+            m.objectToMove = new GameObject("Platform");
+            m.startPoint = new GameObject("Start").transform;
+            m.endPoint = new GameObject("End").transform;
+            m.endPoint.position = new Vector3(10, 0, 0);
+            m.moveSpeed = 2;
+            return m;
+        });
+        Host.Frame();
+        Host.Contact(player.gameObject, mover.objectToMove, "OnCollisionEnter2D");
+        Assert.True(player.onPlatform);
+        float start = player.transform.position.x;
+        Host.RunFor(1);
+        Assert.Equal(start + 2.2f, player.transform.position.x, 1);
+        Host.Contact(player.gameObject, mover.objectToMove, "OnCollisionExit2D");
+        Assert.Null(player.transform.parent);
+        Assert.False(player.onPlatform);
+
+        var enemy = Spawn<BoxCollider2D>("Zombie");
+        enemy.tag = "Enemy";
+        Touch(Named("StompBox").transform, enemy);
+        Assert.Equal(12f, player.myRigidBody.velocity.y);
+        Host.Frame();
+        Assert.Null(Named("Zombie"));
+    }
+
+    [Fact]
+    public void HeroRules_TouchControlsShowOnlyWhileTheHeroCanMoveAndShakesVibrate()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        Host.Frame();
+        Assert.NotNull(Named("TouchButtons"));
+        player.canMove = false;
+        Host.Frame();
+        Assert.Null(Named("TouchButtons"));
+
+        Find<CameraController>().Screenshake(0.8f);
+        Assert.Equal((0, 0.9f, 0.15f), input.vibration);
+        Find<CameraController>().Screenshake(0.5f);
+        Assert.Equal((1, 0.6f, 0.12f), input.vibration);
+    }
+
+    [Fact]
+    public void HeroRules_OnlyTheBazookaPassesThroughEnemies()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var enemy = Spawn<BoxCollider2D>("Zombie");
+        enemy.tag = "Enemy";
+        foreach (int weapon in new[] { 0, 3 })
+        {
+            player.activeWeapon = weapon;
+            input.Press("Fire");
+            Host.Frames(2);
+            input.Release("Fire");
+            var bullet = Find<BulletController>();
+            Touch(bullet, enemy);
+            Host.Frame();
+            Assert.Equal(weapon == 3, bullet != null);
+            if (bullet != null) Object.Destroy(bullet.gameObject);
+            Host.Frame();
+        }
+    }
+
+    [Fact]
+    public void DeathRules_KillPlaneLeavesNoBodyAndNoLivesMeansGameOver()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var manager = Find<LevelManager>();
+        var killPlane = Spawn<BoxCollider2D>("KillPlane");
+        killPlane.tag = "KillPlane";
+        manager.currentLives = 1;
+
+        Touch(player, killPlane);
+        Assert.True(manager.killPlaneDeathSound.isPlaying);
+        Assert.Null(Named("DeadSigi(Clone)"));
+        Assert.Equal(0, manager.currentLives);
+        Host.RunFor(4);
+        manager.HurtPlayer(3);
+        Assert.True(manager.gameOver);
+        Assert.True(manager.gameOverJingle.isPlaying);
+        RunUntilScene("GameOver");
+    }
+
+    [Fact]
+    public void J14_PickupsCountCoinsSpawnTenCoinsHealAndMoveTheCheckpoint()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var manager = Find<LevelManager>();
+        Touch(player, Named("Coin0").transform);
+        Assert.True(manager.coinSound.isPlaying);
+        Host.RunFor(1);
+        Assert.Null(Named("Coin0"));
+        Assert.Equal(1, manager.coinCount);
+
+        var bigCoin = Spawn<CoinBig>("CoinBig");
+        bigCoin.gameObject.AddComponent<SpriteRenderer>();
+        bigCoin.coin = Scenes.Effect("SmallCoin", 5);
+        Host.Frame();
+        Touch(player, bigCoin);
+        Host.RunFor(1);
+        Assert.Equal(10, Object.FindObjectsOfType<DestroyOverTime>().Count(d => d.name == "SmallCoin(Clone)"));
+        Assert.Null(Named("CoinBig"));
+
+        manager.HurtPlayer(1);
+        var health = Spawn<ExtraHealth>("ExtraHealth");
+        health.healthToGive = 1;
+        Host.Frame();
+        Touch(player, health);
+        Assert.Equal(3, manager.currentHealth);
+        Assert.True(manager.healthUpSound.isPlaying);
+
+        var checkpoint = Spawn<CheckpointController>("Checkpoint", 40).Fill();
+        checkpoint.gameObject.AddComponent<SpriteRenderer>();
+        checkpoint.gameObject.AddComponent<AudioSource>();
+        Host.Frame();
+        Touch(player, checkpoint);
+        Touch(player, checkpoint);
+        var renderer = checkpoint.GetComponent<SpriteRenderer>();
+        Assert.Equal(checkpoint.checkpointActive, renderer.sprite);
+        Assert.Equal(1, checkpoint.GetComponent<AudioSource>().timesPlayed);
+        Assert.Equal(new Vector3(40, 0, 0), player.respawnPosition);
+        Host.Frame();
+        Assert.Equal(new Color(1, 0, 0, 1), renderer.color);
+        Host.Frames(30);
+        Assert.Equal(new Color(1, 1, 1, 1), renderer.color);
+    }
+
+    [Fact]
+    public void J15_FourSigiLettersFlyToTheirBubblesAndGiveALife()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var manager = Find<LevelManager>();
+        var letters = Enumerable.Range(0, 4).Select(i =>
+        {
+            var letter = Spawn<SigiCollectible>("Letter" + i, 2 + i);
+            letter.gameObject.AddComponent<AudioSource>();
+            letter.myIndex = i;
+            letter.collectSpeed = 40;
+            return letter;
+        }).ToList();
+        Host.Frame();
+        Touch(player, letters[0]);
+        Assert.True(gameManager.sigi[0]);
+        Host.RunFor(1);
+        Assert.Null(Named("Letter0"));
+        Assert.Equal("SigiLetter0", Named("Sigi0").GetComponent<Image>().sprite.name);
+        Assert.False(manager.collected4Sigis.isPlaying);
+
+        foreach (var letter in letters.Skip(1)) Touch(player, letter);
+        Assert.True(gameManager.allSigisFound);
+        Host.RunFor(1);
+        Assert.True(manager.collected4Sigis.isPlaying);
+        Host.RunFor(3);
+        Assert.Null(Named("Sigi3"));
+        Assert.Equal("x4", TextOf("LivesText"));
+    }
+
+    [Fact]
+    public void J16_LevelEndStoresTheRunUnlocksTheNextLevelAndGoesToTheMap()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var manager = Find<LevelManager>();
+        Host.Frame();
+        Assert.NotNull(Find<ObjectsTrackingController>());
+        gameManager.bestTimeEver = 500;
+        gameManager.allSigisFound = true;
+        gameManager.caveFoundInCurrentLevel = true;
+        manager.coinCount = 42;
+
+        Touch(player, Find<LevelEnd>());
+        Host.Frame();
+        Assert.Null(Find<ObjectsTrackingController>());
+        Assert.False(player.canMove);
+        Assert.Equal(42, gameManager.currentCoins);
+        Assert.True(gameManager.finalScore >= 1);
+        Host.RunFor(0.7f);
+        Assert.True(player.myAnimator.GetBool("Dance"));
+        Assert.True(Find<MusicController>().stingerMusic.isPlaying);
+        Host.RunFor(1.2f);
+        Assert.Contains("Fart", player.myAnimator.triggers);
+        Assert.True(player.fartSound.isPlaying);
+        Host.RunFor(0.6f);
+        Assert.True(player.runRight);
+        Assert.Equal(8f, player.myRigidBody.velocity.x);
+
+        RunUntilScene("LevelSelect");
+        Assert.True(gameManager.unlockedLevels[4] && gameManager.cavesFound[3] && gameManager.sigiFoundInLevels[3]);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlockedLevels4"));
+        Assert.Equal(3, PlayerPrefs.GetInt("lastPlayedLevel"));
     }
 }

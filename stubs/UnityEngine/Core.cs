@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -63,7 +63,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { gameObject = this, name = name };
+            transform = new Transform { gameObject = this };
             components.Add(transform);
             Host.Register(this);
         }
@@ -88,7 +88,6 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(componentType);
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             Host.Added(c);
             return c;
@@ -129,6 +128,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
