@@ -98,6 +98,17 @@ public class LevelTests : GameTest
             box.treasureHit = box.gameObject.AddComponent<AudioSource>();
             box.treasureParticles = Scenes.Effect("TreasureParticles");
             box.allTreasures = Enumerable.Range(0, 20).Select(i => Scenes.Effect("Treasure" + i)).ToArray();
+            var entrance = Scenes.Add<CaveEntranceAfterBonus>("CaveEntranceLeft");
+            entrance.openEntrance = Host.Prefab("OpenEntrance");
+            entrance.textOnceDone = Host.Prefab("TextOnceDone");
+            var caveSound = Scenes.Add<DontPlayCaveSound>("CaveSound");
+            caveSound.gameObject.AddComponent<AudioSource>();
+            caveSound.theParticles = new[] { Host.Child(caveSound.gameObject, "CaveParticles").AddComponent<ParticleSystem>() };
+        });
+        Host.SetBuilder("Level3Bonus", () =>
+        {
+            Scenes.Level(3, true);
+            Scenes.Add<CavesCam>("CavesCam").transform.position = new Vector3(50, 5, 0);
         });
         PlayLevel("Level3");
         var player = Find<PlayerController>();
@@ -111,6 +122,7 @@ public class LevelTests : GameTest
         Touch(player, Named("BonusLevelEnter").transform);
         RunUntilScene("Level3Bonus");
         Assert.False(gameManager.objectsCanBeTracked);
+        Assert.Equal(new Vector3(50, 5, 0), Find<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>().transform.position);
         Touch(Find<PlayerController>(), Named("BonusLevelExit").transform);
         RunUntilScene("Level3");
 
@@ -119,6 +131,161 @@ public class LevelTests : GameTest
         Host.Frame();
         Assert.Null(Named("TreasureBox"));
         Assert.Null(Named("BonusLevelEnter"));
+        Assert.Null(Named("CaveEntranceLeft"));
+        Assert.NotNull(Named("OpenEntrance(Clone)"));
+        Assert.NotNull(Named("TextOnceDone(Clone)"));
+        Assert.False(Named("CaveSound").GetComponent<AudioSource>().enabled);
+        Assert.Null(Named("CaveParticles"));
+    }
+
+    [Fact]
+    public void BonusRules_TheSecretCaveIsEnteredFromABonusLevelAndLeftBackToIt()
+    {
+        Host.Build(() => Scenes.GameManager());
+        gameManager.ResetLevelData();
+        gameManager.currentLives = 3;
+        Host.LoadScene("Level19Bonus");
+        Host.Frame();
+        Touch(Find<PlayerController>(), Named("BonusLevelEnter").transform);
+        RunUntilScene("LevelXBonus");
+        Assert.False(gameManager.objectsCanBeTracked);
+        Touch(Find<PlayerController>(), Named("BonusLevelExit").transform);
+        RunUntilScene("Level19Bonus");
+        Assert.True(gameManager.fromBonusLevelX);
+        Assert.False(gameManager.fromBonusLevel);
+    }
+
+    [Fact]
+    public void J18_TreasureBoxOpensOnTheLandingAfterItsLastHitAndTheStashNeedsAFastStomp()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var ground = Named("Ground").transform;
+        var box = Spawn<TreasureBoxController>("TreasureBox", 3).Fill();
+        box.gameObject.AddComponent<Rigidbody2D>();
+        box.gameObject.AddComponent<SpriteRenderer>();
+        box.gameObject.AddComponent<AudioSource>();
+        box.gameObject.AddComponent<ShakeCameraController>();
+        box.gameObject.AddComponent<ObjectLifeTracker>();
+        box.hitsUntilOpen = 2;
+        box.jumpForce = 3;
+        box.grounded = true;
+        box.allTreasures = Enumerable.Range(0, 20).Select(i => Scenes.Effect("Treasure" + i)).ToArray();
+        Host.Frame();
+        var bullet = Spawn<BoxCollider2D>("Shot");
+        bullet.tag = "Bullet";
+
+        Touch(bullet, box);
+        Assert.Equal(3f, box.GetComponent<Rigidbody2D>().velocity.y);
+        Touch(bullet, box);
+        Assert.Equal(1, box.hitsUntilOpen);
+        Touch(box, ground, "OnCollisionEnter2D");
+        Touch(bullet, box);
+        Assert.Equal(9f, box.GetComponent<Rigidbody2D>().velocity.y);
+        Assert.Equal(0, box.hitsUntilOpen);
+        Touch(box, ground, "OnCollisionEnter2D");
+        Assert.Equal(box.treasureBoxOpen, box.GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal(LayerMask.NameToLayer("Inactive"), box.gameObject.layer);
+        Assert.Null(Named("Treasure" + player.activeWeapon + "(Clone)"));
+        Assert.True(Object.FindObjectsOfType<DestroyOverTime>().Count(d => d.name.StartsWith("Treasure")) >= 2);
+
+        var stash = Spawn<SecretCoinSpawner>("Stash", 8).Fill();
+        stash.gameObject.AddComponent<AudioSource>();
+        stash.gameObject.AddComponent<ShakeCameraController>();
+        stash.gameObject.AddComponent<ObjectLifeTracker>();
+        stash.coin = Scenes.Effect("StashCoin");
+        Host.Frame();
+        var stompBox = Named("StompBox").transform;
+        player.myRigidBody.velocity = new Vector2(0, -2);
+        Touch(stompBox, stash);
+        Assert.Null(Named("StashCoin(Clone)"));
+        player.myRigidBody.velocity = new Vector2(0, -8);
+        Touch(stompBox, stash);
+        Assert.InRange(Object.FindObjectsOfType<DestroyOverTime>().Count(d => d.name == "StashCoin(Clone)"), 5, 14);
+        Assert.Equal(10f, player.myRigidBody.velocity.y);
+
+        Find<ObjectsTrackingController>().KillObjects();
+        Host.Frame();
+        Assert.Null(Named("Stash"));
+        Assert.Null(Named("TreasureBox"));
+    }
+
+    [Fact]
+    public void J19_RelicsAreSavedAndCountedAndTextsFollowTheLanguage()
+    {
+        Host.Build(() => Scenes.GameManager());
+        gameManager.SaveLanguageSetting(3);
+        gameManager.LoadLanguageSettings();
+        gameManager.ResetLevelData();
+        gameManager.currentLives = 3;
+        Host.LoadScene("Level3");
+        Host.Frame();
+        var manager = Find<LevelManager>();
+
+        gameManager.FoundHolyGrail();
+        gameManager.FoundHolyCross();
+        gameManager.FoundHolyCrown();
+        gameManager.FoundGoldenLady();
+        gameManager.EatAnApple();
+        gameManager.SaveProgress();
+        foreach (var key in new[] { "grailFound", "crossFound", "crownFound", "goldenLadyFound", "appleEaten" })
+            Assert.Equal(1, PlayerPrefs.GetInt(key));
+        var stats = Spawn<CalculateGamePercentage>("Stats");
+        stats.percentageText = stats.gameObject.AddComponent<Text>();
+        stats.CalculatePercentage();
+        Assert.Equal(3, gameManager.finalScore);
+
+        manager.SetPouletText();
+        Assert.Equal("D'Mamma seet ëmmer, gehei net mam Poulet!", TextOf("SpeechText"));
+        Assert.True(gameManager.pouletTextDisplayed);
+
+        var sign = Spawn<SignText>("Sign").Fill();
+        sign.theTextfield = sign.gameObject.AddComponent<Text>();
+        var speech = Spawn<SpeechTextContent>("Speech").Fill();
+        var label = Spawn<Text>("Label");
+        Host.SetField(label.gameObject.AddComponent<TextByLanguage>(), "textToDisplay", Scenes.Languages);
+        var legend = Spawn<ControllerLegend>("Legend").Fill();
+        legend.gameObject.AddComponent<Text>();
+        Host.Frame();
+        Touch(Find<PlayerController>(), speech);
+
+        Assert.Equal("textToDisplay Luxembourgish", sign.theTextfield.text);
+        Assert.Equal("textToDisplay Luxembourgish", TextOf("SpeechText"));
+        Assert.Equal("Luxembourgish", label.text);
+        Assert.Equal("instructionsText Luxembourgish", legend.GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void J20_TheCannonHidesLaunchesRedirectsAndLandsTheHero()
+    {
+        PlayLevel("Level3");
+        var player = Find<PlayerController>();
+        var canon = Spawn<CanonController>("Canon", 5).Fill();
+        canon.gameObject.AddComponent<Animator>();
+        canon.gameObject.AddComponent<AudioSource>();
+        canon.gameObject.AddComponent<ShakeCameraController>();
+        canon.followPlayerBullet = Scenes.Effect("FollowBullet");
+        var target1 = Spawn<CanonTarget>("Target1", 15, 10);
+        var target2 = Spawn<CanonTarget2>("Target2", 25, 0);
+        canon.myTarget1 = target1.transform;
+        target1.myTarget2 = target2.transform;
+        Host.Frame();
+
+        Touch(player, canon);
+        Assert.Equal(0f, player.playerSprite.color.a);
+        Assert.Equal(5f, player.transform.position.x);
+        Assert.False(player.canMove);
+        Host.RunFor(1);
+        Assert.True(player.canonFiring);
+        Assert.Equal(1f, player.playerSprite.color.a);
+        Host.RunFor(0.2f);
+        Assert.Equal(new Vector3(15, 10, 0), player.transform.position);
+        Touch(player, target1);
+        Host.RunFor(0.2f);
+        Assert.Equal(new Vector3(25, 0, 0), player.transform.position);
+        Touch(player, target2);
+        Assert.False(player.canonFiring);
+        Assert.True(player.canMove);
     }
 
     [Fact]
