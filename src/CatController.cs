@@ -62,8 +62,8 @@ public class CatController : MonoBehaviour
 
         if (distanceToPlayer < awakeDistance && !animPlayed)
         {
-            // Faces away from the player, and the velocity below uses -scale.x so the jump always
-            // goes away from the player.
+            // Faces away from the player, and the velocity below uses scale.x so the jump goes the
+            // way it faces, away from the player.
             if (thePlayer.transform.position.x > transform.position.x)
                 transform.localScale = new Vector3(-1f, 1f, 1f);
             else
@@ -78,7 +78,7 @@ public class CatController : MonoBehaviour
             // The cat stays kinematic until its first jump, and this makes gravity apply from then
             // on.
             myRigidBody.isKinematic = false;
-            myRigidBody.velocity = new Vector3(jumpForceX * -transform.localScale.x, jumpForceY, 0) * Random.Range(0.8f, 1.2f);
+            myRigidBody.velocity = new Vector3(jumpForceX * transform.localScale.x, jumpForceY, 0) * Random.Range(0.8f, 1.2f);
 
             //WAIT FOR TimeBetweenAwakes to animPlayed=false;
             yield return new WaitForSeconds(timeBetweenAwakes);
