@@ -84,6 +84,19 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void BossHeartBandsOnlyEmptyBelowNinetyAndRefillAtIt()
+    {
+        var jean = Boss<JeanController>("Jean", 20);
+        jean.myHealth = 75;
+        jean.UpdateHeartMeter();
+        Assert.Equal(new Sprite[] { null, jean.heartEmpty, jean.heartEmpty }, new[] { jean.heart8.sprite, jean.heart9.sprite, jean.heart10.sprite });
+        jean.myHealth = 95;
+        jean.UpdateHeartMeter();
+        Assert.Equal(jean.heartFull, jean.heart10.sprite);
+        Assert.Equal(jean.heartFull, jean.heart1.sprite);
+    }
+
+    [Fact]
     public void J26_HulkFightStartsAfterItsCutsceneJumpsDiesAndTheEpilogueEndsTheGame()
     {
         var hulk = Boss<HulkController>("Hulk", 30);

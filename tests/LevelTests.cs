@@ -332,6 +332,9 @@ public class LevelTests : GameTest
         Assert.Equal(3, manager.currentHealth);
         Assert.Equal(4, gameManager.currentLives);
 
+        manager.currentHealth = 4;
+        manager.UpdateHeartMeter();
+        Assert.Equal(manager.heartEmpty, manager.heart1.sprite);
         manager.currentLives = 999;
         manager.AddLives(1);
         Assert.Equal(999, manager.currentLives);

@@ -213,6 +213,25 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void MapRules_LastLevelIsCappedTheTunnelShowsPastFourteenAndLeftStopsAtZero()
+    {
+        Host.Build(() => Scenes.GameManager());
+        gameManager.lastPlayedLevel = 30;
+        Host.LoadScene("LevelSelect");
+        Host.Frame();
+        Assert.Equal(38f, Named("SigiLevelSelect").transform.position.x);
+        Assert.True(Named("Tunnel") != null);
+
+        gameManager.lastPlayedLevel = 0;
+        Host.LoadScene("LevelSelect");
+        Host.RunFor(1.2f);
+        Assert.Null(Named("Tunnel"));
+        input.Press("Left");
+        Host.RunFor(0.3f);
+        Assert.Equal(0f, Named("SigiLevelSelect").transform.position.x, 2);
+    }
+
+    [Fact]
     public void J7_DeleteAllKeysWipesPrefsAndTheEasySaveFolder()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ProgramTests" + Path.GetRandomFileName());
