@@ -79,25 +79,31 @@ public class LevelTests : GameTest
         Assert.False(player.invincible);
     }
 
+    /// <summary>A treasure box on the ground, three units right of the hero's start, with its
+    /// items and the parts it looks up.</summary>
+    static TreasureBoxController TreasureBox(TreasureBoxController box, int hits)
+    {
+        box.Fill();
+        box.transform.position = new Vector3(3, 0, 0);
+        if (box.GetComponent<BoxCollider2D>() == null) box.gameObject.AddComponent<BoxCollider2D>();
+        box.gameObject.AddComponent<Rigidbody2D>();
+        box.gameObject.AddComponent<SpriteRenderer>();
+        box.gameObject.AddComponent<AudioSource>();
+        box.gameObject.AddComponent<ShakeCameraController>();
+        box.gameObject.AddComponent<ObjectLifeTracker>();
+        box.hitsUntilOpen = hits;
+        box.grounded = true;
+        box.allTreasures = Enumerable.Range(0, 20).Select(i => Scenes.Effect("Treasure" + i)).ToArray();
+        return box;
+    }
+
     [Fact]
     public void J17_AnOpenedTreasureBoxStaysGoneAfterTheBonusCave()
     {
         Host.SetBuilder("Level3", () =>
         {
             Scenes.Level(3);
-            var box = Scenes.Add<TreasureBoxController>("TreasureBox");
-            box.transform.position = new Vector3(3, 0, 0);
-            box.gameObject.AddComponent<BoxCollider2D>();
-            box.gameObject.AddComponent<Rigidbody2D>();
-            box.gameObject.AddComponent<SpriteRenderer>();
-            box.gameObject.AddComponent<AudioSource>();
-            box.gameObject.AddComponent<ShakeCameraController>();
-            box.gameObject.AddComponent<ObjectLifeTracker>();
-            box.hitsUntilOpen = 1;
-            box.grounded = true;
-            box.treasureHit = box.gameObject.AddComponent<AudioSource>();
-            box.treasureParticles = Scenes.Effect("TreasureParticles");
-            box.allTreasures = Enumerable.Range(0, 20).Select(i => Scenes.Effect("Treasure" + i)).ToArray();
+            TreasureBox(Scenes.Add<TreasureBoxController>("TreasureBox"), 1);
             var entrance = Scenes.Add<CaveEntranceAfterBonus>("CaveEntranceLeft");
             entrance.openEntrance = Host.Prefab("OpenEntrance");
             entrance.textOnceDone = Host.Prefab("TextOnceDone");
@@ -161,16 +167,8 @@ public class LevelTests : GameTest
         PlayLevel("Level3");
         var player = Find<PlayerController>();
         var ground = Named("Ground").transform;
-        var box = Spawn<TreasureBoxController>("TreasureBox", 3).Fill();
-        box.gameObject.AddComponent<Rigidbody2D>();
-        box.gameObject.AddComponent<SpriteRenderer>();
-        box.gameObject.AddComponent<AudioSource>();
-        box.gameObject.AddComponent<ShakeCameraController>();
-        box.gameObject.AddComponent<ObjectLifeTracker>();
-        box.hitsUntilOpen = 2;
+        var box = TreasureBox(Spawn<TreasureBoxController>("TreasureBox"), 2);
         box.jumpForce = 3;
-        box.grounded = true;
-        box.allTreasures = Enumerable.Range(0, 20).Select(i => Scenes.Effect("Treasure" + i)).ToArray();
         Host.Frame();
         var bullet = Spawn<BoxCollider2D>("Shot");
         bullet.tag = "Bullet";

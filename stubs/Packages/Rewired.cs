@@ -16,7 +16,7 @@ namespace Rewired
 
         public Player GetPlayer(int playerId)
         {
-            if (!byId.TryGetValue(playerId, out var player)) byId[playerId] = player = new Player(playerId);
+            if (!byId.TryGetValue(playerId, out var player)) byId[playerId] = player = new Player();
             return player;
         }
 
@@ -26,9 +26,6 @@ namespace Rewired
     public class Player
     {
         readonly Dictionary<string, int> pressedAtFrame = new Dictionary<string, int>();
-
-        public Player(int id) { this.id = id; }
-        public int id { get; }
 
         /// <summary>The last SetVibration: motor, level and duration.</summary>
         public (int motor, float level, float duration) vibration { get; private set; }

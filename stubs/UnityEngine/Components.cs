@@ -11,12 +11,11 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1;
-        public float mass = 1;
         public bool isKinematic;
         public bool simulated = true;
 
         /// <summary>A force applied over one fixed step of 0.02 s.</summary>
-        public void AddForce(Vector2 force) => velocity += force * (0.02f / mass);
+        public void AddForce(Vector2 force) => velocity += force * 0.02f;
     }
 
     public class Collider2D : Behaviour
@@ -40,7 +39,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public class Physics2D
@@ -145,7 +143,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetTrigger(string name) => triggers.Add(name);
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) ? (float)v : 0;
     }
 
     public class ParticleSystem : Component

@@ -16,7 +16,6 @@ namespace UnityEngine
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
@@ -57,8 +56,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool prefab;
         internal bool kept;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -204,9 +201,6 @@ namespace UnityEngine
                 position = world;
             }
         }
-
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         static float Divide(float a, float b) => b == 0 ? 0 : a / b;
     }
