@@ -83,7 +83,7 @@ public static class Example
     {
         Console.WriteLine("== " + SceneManager.GetActiveScene().name + " (build index " + SceneManager.GetActiveScene().buildIndex + ")");
         foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != string.Empty))
-            Console.WriteLine("  " + text.gameObject.name + ": " + text.text.Replace("\n", " / "));
+            Console.WriteLine("  " + (text.transform.parent ?? text.transform).name + ": " + text.text.Replace("\n", " / "));
         if (!withSaves) return;
         var saved = PlayerPrefs.Snapshot();
         var changed = saved.Where(p => !savedBefore.TryGetValue(p.Key, out var v) || !v.Equals(p.Value)).Select(p => p.Key + "=" + p.Value).ToList();
