@@ -25,6 +25,7 @@ public class PlayerController : MonoBehaviour
     public float activeMoveSpeed;
     public float jumpSpeed;
     public bool isGrounded;
+    private int groundContacts;
     public bool runRight;
     public bool onPlatform;
 
@@ -146,10 +147,12 @@ public class PlayerController : MonoBehaviour
     IEnumerator KnockBackCo()
     {
         canMove = false;
+        invincible = true;
         // Pushed up and away from the side the player faces.
         myRigidBody.velocity = new Vector3(-transform.localScale.x * knockBackForce, knockBackForce, 0f);
         yield return new WaitForSeconds(knockBackLength);
         canMove = true;
+        invincible = false;
     }
 
     public void Fart()
@@ -167,6 +170,7 @@ public class PlayerController : MonoBehaviour
     {
         if (other.gameObject.tag == "Ground")
         {
+            groundContacts++;
             isGrounded = true;
         }
 
@@ -181,7 +185,9 @@ public class PlayerController : MonoBehaviour
     {
         if (other.gameObject.tag == "Ground")
         {
-            isGrounded = false;
+            // Still grounded while another piece of ground is touched.
+            groundContacts--;
+            isGrounded = groundContacts > 0;
         }
 
         if (IsMovingPlatform(other.gameObject))

@@ -28,8 +28,6 @@ public class SocialShare : MonoBehaviour
 
     public void ShareScoreOnTwitter()
     {
-        // The score is read only here, so the Facebook share uses whatever was last stored by a
-        // Twitter share, or zero.
         finalScore = GameManager.instance.finalScore;
         Application.OpenURL(TWITTER_ADDRESS +
                  "?text=" + WWW.EscapeURL(textToDisplay) + finalScore +
@@ -42,6 +40,7 @@ public class SocialShare : MonoBehaviour
 
     public void ShareScoreOnFacebook()
     {
+                finalScore = GameManager.instance.finalScore;
                 // Values are joined in without escaping.
                 Application.OpenURL("https://www.facebook.com/dialog/feed?app_id="+AppID+"&link="+Link+"&picture="+Picture+"&caption="+Caption+finalScore+"%&description="+Description);
     }

@@ -31,8 +31,8 @@ public class TouchControlsActive : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // With touch controls off, nothing here changes them.
-        if (GameManager.instance.touchSceenControls)
+        // With touch controls off, nothing here changes them; the level map has no player.
+        if (GameManager.instance.touchSceenControls && playerController != null)
         {
             // Hidden while the player cannot move.
             if (playerController.canMove)

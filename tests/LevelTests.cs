@@ -29,7 +29,12 @@ public class LevelTests : GameTest
         Host.Frame();
         Assert.True(player.myRigidBody.velocity.y < 0);
         input.Release("Jump");
+        // Walking from one piece of ground onto the next, then off the first.
+        var nextGround = Build(() => new GameObject("NextGround") { tag = "Ground" });
+        nextGround.AddComponent<BoxCollider2D>();
         Host.Contact(player.gameObject, ground, "OnCollisionEnter2D");
+        Host.Contact(player.gameObject, nextGround, "OnCollisionEnter2D");
+        Host.Contact(player.gameObject, ground, "OnCollisionExit2D");
         input.Press("Jump");
         Host.Frame();
         Assert.Equal(15f, player.myRigidBody.velocity.y);
@@ -55,6 +60,7 @@ public class LevelTests : GameTest
         rock.transform.position = new Vector3(9, 9, 0);
         Touch(player, checkpoint);
 
+        manager.HurtPlayer(1);
         manager.HurtPlayer(1);
         Assert.Equal(2, manager.currentHealth);
         Assert.False(player.canMove);

@@ -210,6 +210,7 @@ public class MenuTests : GameTest
         input.Press("Fire");
         RunUntilScene("Level2");
         Assert.Equal(5, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -314,11 +315,11 @@ public class MenuTests : GameTest
         gameManager.finalScore = 77;
         var share = Build(() => Scenes.Add<SocialShare>("Share"));
 
+        share.ShareScoreOnFacebook();
+        Assert.Contains("caption=Check out my amazing Sigi hi-score! See if you can do better than: 77%", Application.lastOpenedURL);
         share.ShareScoreOnTwitter();
         Assert.StartsWith("http://twitter.com/intent/tweet?text=I+gave+my+very+best+fart+for+Melusina%2C+and+scored%3A+77", Application.lastOpenedURL);
         Assert.EndsWith("&lang=en", Application.lastOpenedURL);
-        share.ShareScoreOnFacebook();
-        Assert.Contains("caption=Check out my amazing Sigi hi-score! See if you can do better than: 77%", Application.lastOpenedURL);
     }
 
     [Fact]
