@@ -104,7 +104,7 @@ public static class Scenes
         var camera = Add<Camera>("Main Camera");
         camera.transform.position = new Vector3(0, 0, -10);
         camera.gameObject.AddComponent<ProCamera2D>();
-        camera.gameObject.AddComponent<ProCamera2DNumericBoundaries>();
+        camera.gameObject.AddComponent<ProCamera2DNumericBoundaries>().UseRightBoundary = true;
         camera.gameObject.AddComponent<ProCamera2DShake>();
         camera.gameObject.AddComponent<Pixelation>();
         camera.gameObject.AddComponent<CameraController>();
@@ -160,8 +160,10 @@ public static class Scenes
         prefab.tag = "Bullet";
         prefab.AddComponent<Rigidbody2D>().gravityScale = 0;
         prefab.AddComponent<BoxCollider2D>();
+        prefab.AddComponent<SpriteRenderer>();
         var bullet = prefab.AddComponent<BulletController>();
         bullet.bulletSpeed = 20;
+        bullet.damageToGive = 1;
         bullet.sprayRange = 2;
         bullet.particlesBlast = Effect("BulletBlast");
         bullet.waterSplash = Effect("WaterSplash");
@@ -212,10 +214,27 @@ public static class Scenes
         return coin;
     }
 
-    /// <summary>A level: the hero, its HUD and LevelManager, camera, music, the level end, the
+    /// <summary>A level: the level end, the hero, its HUD and LevelManager, camera, music, the
     /// Sigi bubbles, a bonus cave entrance, coins and the ground. A bonus level has its exit too.</summary>
     public static void Level(int number, bool bonus = false)
     {
+        // Level20 ends through its boss's cutscene and a bonus level through its exit. The level
+        // end is built first, so that its Start has moved it before the camera's Start reads it.
+        if (number < LevelCount - 1 && !bonus)
+        {
+            var end = Add<LevelEnd>("LevelEnd");
+            end.transform.position = new Vector3(60, 0, 0);
+            end.waitToMove = 0.5f;
+            end.waitToFart = 1;
+            end.signAnim = end.gameObject.AddComponent<Animator>();
+            end.chimneyAnim = Host.Child(end.gameObject, "Chimney").AddComponent<Animator>();
+            end.chipVanParticle = Effect("ChipVanParticle");
+            end.signSound = Sound("SignSound", end.gameObject);
+            end.blingSound = Sound("BlingSound", end.gameObject);
+            end.fireWorksSource = Host.Child(end.gameObject, "FireWorksSource").transform;
+            end.gameObject.AddComponent<ShakeCameraController>().shakeAmount = 0.8f;
+            end.gameObject.AddComponent<BoxCollider2D>();
+        }
         Camera();
         var player = Player();
         var ground = Add<BoxCollider2D>("Ground");
@@ -274,25 +293,13 @@ public static class Scenes
         music.alternativeLevelMusic = Sound("AlternativeMusic", music.gameObject);
         music.useDayTime = true;
 
-        var end = Add<LevelEnd>("LevelEnd");
-        end.transform.position = new Vector3(60, 0, 0);
-        end.waitToMove = 0.5f;
-        end.waitToFart = 1;
-        end.signAnim = end.gameObject.AddComponent<Animator>();
-        end.chimneyAnim = Host.Child(end.gameObject, "Chimney").AddComponent<Animator>();
-        end.chipVanParticle = Effect("ChipVanParticle");
-        end.signSound = Sound("SignSound", end.gameObject);
-        end.blingSound = Sound("BlingSound", end.gameObject);
-        end.fireWorksSource = Host.Child(end.gameObject, "FireWorksSource").transform;
-        end.gameObject.AddComponent<ShakeCameraController>().shakeAmount = 0.8f;
-        end.gameObject.AddComponent<BoxCollider2D>();
-
         var tracking = Host.Prefab("ObjectsTrackingController");
         tracking.AddComponent<ObjectsTrackingController>();
         Add<TrackingControllerSpawner>("TrackingControllerSpawner").trackingController = tracking;
 
         var touch = Add<TouchControlsActive>("TouchControls");
         touch.myTouchControls = new GameObject("TouchButtons");
+        touch.myTouchControls.SetActive(false);
 
         Coin("Coin0", 5);
         Coin("Coin1", 6);

@@ -18,12 +18,19 @@ public class EffectsTests : GameTest
         Assert.False(camera.FollowHorizontal || camera.FollowVertical || camera.CenterTargetOnStart);
 
         gameManager.currentLives = 3;
-        Host.LoadScene("Level3");
+        Host.LoadScene("Level0");
         Host.Frame();
         camera = Find<ProCamera2D>();
         Assert.True(camera.CenterTargetOnStart);
-        Assert.Equal(69f, Find<ProCamera2DNumericBoundaries>().RightBoundary);
-        Assert.Contains(Find<PlayerController>().transform, camera.CameraTargets);
+        Assert.Equal(141f, Find<ProCamera2DNumericBoundaries>().RightBoundary);
+        var hero = Find<PlayerController>().transform;
+        hero.position = new Vector3(20, 3, 0);
+        Host.Frame();
+        Assert.Equal(20f, camera.transform.position.x, 3);
+        Assert.Equal(3f, camera.transform.position.y, 1);
+        hero.position = new Vector3(200, 0, 0);
+        Host.Frame();
+        Assert.Equal(141f - 5 * 16f / 9f, camera.transform.position.x, 3);
 
         var controller = Find<CameraController>();
         controller.Screenshake(0.8f);

@@ -40,11 +40,9 @@ public class EnemyTests : GameTest
         skeleton.myHealth = 3;
         skeleton.knockBackForce = 50;
         skeleton.flashLength = 0.1f;
-        var shot = Body(Spawn<BulletController>("Shot", 9));
-        shot.tag = "Bullet";
-        shot.damageToGive = 1;
-        Host.Frame();
-        Touch(shot, skeleton);
+        input.Press("Fire");
+        Host.Frames(2);
+        Touch(Find<BulletController>(), skeleton);
         Assert.Equal(2, skeleton.myHealth);
         Assert.Equal(new Color(1, 0, 0, 1), skeleton.GetComponent<SpriteRenderer>().color);
         Assert.True(skeleton.GetComponent<Rigidbody2D>().velocity.y > 0);
@@ -171,6 +169,9 @@ public class EnemyTests : GameTest
 
         var bullet = Body(Spawn<EnemyBullet>("EnemyBullet", 6).Fill());
         bullet.moveSpeed = 5;
+        var stray = Body(Spawn<EnemyBullet>("StrayShot", 6).Fill());
+        stray.gameObject.AddComponent<SpriteRenderer>();
+        stray.moveSpeed = 20;
         var single = Body(Spawn<ChipSingleBullet>("Chip", 6).Fill());
         single.moveSpeed = 3;
         var tripple = Body(Spawn<ChipTrippleBullet>("Chips", 6).Fill());
@@ -205,13 +206,14 @@ public class EnemyTests : GameTest
         Touch(coachShot, Named("Ground").transform);
         Touch(burst, Named("Ground").transform, "OnCollisionEnter2D");
         Host.Frame();
-        Assert.Null(Find<EnemyBullet>());
+        Assert.Null(Named("EnemyBullet"));
         Assert.Null(Find<ChipSingleBullet>());
         Assert.Null(Find<ChipTrippleBullet>());
         Assert.Null(Find<FireCoachBullet>());
         Assert.NotNull(Find<EnemyBurst>());
         Host.RunFor(3);
         Assert.Null(Find<EnemyBurst>());
+        Assert.Null(Named("StrayShot"));
     }
 
     [Fact]

@@ -134,7 +134,7 @@ public class LevelTests : GameTest
         Touch(player, Named("BonusLevelEnter").transform);
         RunUntilScene("Level3Bonus");
         Assert.False(gameManager.objectsCanBeTracked);
-        Assert.Equal(new Vector3(50, 5, 0), Find<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>().transform.position);
+        Assert.Equal(0.5f, Find<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>().OffsetX);
         Touch(Find<PlayerController>(), Named("BonusLevelExit").transform);
         RunUntilScene("Level3");
 

@@ -1,6 +1,9 @@
-// Plain stand-in for ProCamera2D, the camera asset: the settings the game writes, the list of
-// camera targets and the shake presets asked for. It moves no camera.
+// Stand-in for ProCamera2D, the camera asset: the settings the game writes, the camera targets
+// and the shake presets asked for. Each LateUpdate it moves its camera to the targets' weighted
+// mean and keeps the view inside the boundaries in use; it does not smooth the motion.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
@@ -14,21 +17,47 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public float VerticalFollowSmoothness;
         public float OffsetX;
         public float OffsetY;
-        public readonly List<Transform> CameraTargets = new List<Transform>();
+        readonly List<(Transform target, float influenceH, float influenceV, Vector2 offset)> targets = new List<(Transform, float, float, Vector2)>();
+        public IEnumerable<Transform> CameraTargets => targets.Select(t => t.target);
 
         public void AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f, Vector2 targetOffset = default)
         {
-            CameraTargets.Add(targetTransform);
+            targets.Add((targetTransform, targetInfluenceH, targetInfluenceV, targetOffset));
         }
 
         public void RemoveCameraTarget(Transform targetTransform, float duration = 0f)
         {
-            CameraTargets.Remove(targetTransform);
+            targets.RemoveAll(t => t.target == targetTransform);
+        }
+
+        void LateUpdate()
+        {
+            var live = targets.Where(t => t.target != null).ToList();
+            if (live.Count == 0) return;
+            var view = GetComponent<Camera>();
+            float halfHeight = view.orthographicSize, halfWidth = halfHeight * view.aspect;
+            var position = transform.position;
+            if (FollowHorizontal)
+                position.x = live.Sum(t => (t.target.position.x + t.offset.x) * t.influenceH) / live.Sum(t => t.influenceH) + OffsetX * halfWidth;
+            if (FollowVertical)
+                position.y = live.Sum(t => (t.target.position.y + t.offset.y) * t.influenceV) / live.Sum(t => t.influenceV) + OffsetY * halfHeight;
+
+            var boundaries = GetComponent<ProCamera2DNumericBoundaries>();
+            if (boundaries != null && boundaries.enabled)
+            {
+                if (boundaries.UseRightBoundary) position.x = Math.Min(position.x, boundaries.RightBoundary - halfWidth);
+                if (boundaries.UseLeftBoundary) position.x = Math.Max(position.x, boundaries.LeftBoundary + halfWidth);
+                if (boundaries.UseBottomBoundary) position.y = Math.Max(position.y, boundaries.BottomBoundary + halfHeight);
+            }
+            transform.position = position;
         }
     }
 
     public class ProCamera2DNumericBoundaries : MonoBehaviour
     {
+        public bool UseLeftBoundary;
+        public bool UseRightBoundary;
+        public bool UseBottomBoundary;
         public float LeftBoundary;
         public float RightBoundary;
         public float BottomBoundary;
@@ -37,7 +66,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     public class ProCamera2DShake : MonoBehaviour
     {
         internal static ProCamera2DShake instance;
-        public static ProCamera2DShake Instance => instance != null ? instance : instance = Object.FindObjectOfType<ProCamera2DShake>();
+        public static ProCamera2DShake Instance => instance != null ? instance : instance = FindObjectOfType<ProCamera2DShake>();
 
         public readonly List<string> shaken = new List<string>();
         public void Shake(string presetName) => shaken.Add(presetName);

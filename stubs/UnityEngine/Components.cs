@@ -190,6 +190,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        public float orthographicSize = 5;
+        public float aspect = 16f / 9f;
         public static Camera main => Object.FindObjectOfType<Camera>();
     }
 }
