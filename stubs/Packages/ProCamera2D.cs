@@ -34,20 +34,19 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         {
             var live = targets.Where(t => t.target != null).ToList();
             if (live.Count == 0) return;
-            var view = GetComponent<Camera>();
-            float halfHeight = view.orthographicSize, halfWidth = halfHeight * view.aspect;
+            var half = GetComponent<Camera>().halfView;
             var position = transform.position;
             if (FollowHorizontal)
-                position.x = live.Sum(t => (t.target.position.x + t.offset.x) * t.influenceH) / live.Sum(t => t.influenceH) + OffsetX * halfWidth;
+                position.x = live.Sum(t => (t.target.position.x + t.offset.x) * t.influenceH) / live.Sum(t => t.influenceH) + OffsetX * half.x;
             if (FollowVertical)
-                position.y = live.Sum(t => (t.target.position.y + t.offset.y) * t.influenceV) / live.Sum(t => t.influenceV) + OffsetY * halfHeight;
+                position.y = live.Sum(t => (t.target.position.y + t.offset.y) * t.influenceV) / live.Sum(t => t.influenceV) + OffsetY * half.y;
 
             var boundaries = GetComponent<ProCamera2DNumericBoundaries>();
             if (boundaries != null && boundaries.enabled)
             {
-                if (boundaries.UseRightBoundary) position.x = Math.Min(position.x, boundaries.RightBoundary - halfWidth);
-                if (boundaries.UseLeftBoundary) position.x = Math.Max(position.x, boundaries.LeftBoundary + halfWidth);
-                if (boundaries.UseBottomBoundary) position.y = Math.Max(position.y, boundaries.BottomBoundary + halfHeight);
+                if (boundaries.UseRightBoundary) position.x = Math.Min(position.x, boundaries.RightBoundary - half.x);
+                if (boundaries.UseLeftBoundary) position.x = Math.Max(position.x, boundaries.LeftBoundary + half.x);
+                if (boundaries.UseBottomBoundary) position.y = Math.Max(position.y, boundaries.BottomBoundary + half.y);
             }
             transform.position = position;
         }

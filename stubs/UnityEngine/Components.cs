@@ -192,6 +192,8 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
         public float aspect = 16f / 9f;
+        /// <summary>Half the width and half the height of the orthographic view.</summary>
+        internal Vector2 halfView => new Vector2(orthographicSize * aspect, orthographicSize);
         public static Camera main => Object.FindObjectOfType<Camera>();
     }
 }
