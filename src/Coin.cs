@@ -40,9 +40,9 @@ public class Coin : MonoBehaviour
     {
         if(ready && other.tag == "Player")
         {
+            coinTaken = true;
             myAnimator.SetBool("NoRotation", coinTaken);
             theLevelManager.coinSound.Play();
-            coinTaken = true;
         }
     }
 

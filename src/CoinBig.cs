@@ -28,7 +28,8 @@ public class CoinBig : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.tag == "Player")
+        // A hidden sprite means the coins are already on their way.
+        if(other.tag == "Player" && theSpriteRenderer.enabled)
         {
             // Only the sprite is hidden, so the object stays alive until the coroutine finishes.
             theSpriteRenderer.enabled = false;

@@ -16,6 +16,7 @@ public class EnemyBurst : MonoBehaviour
     private float randomNumber;
     private SpriteRenderer mySprite;
     private float timePause = .25f;
+    private bool blinking;
     // Start is called before the first frame update
     void Start()
     {
@@ -42,7 +43,12 @@ public class EnemyBurst : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D other)
     {
-        StartCoroutine(Destroy());
+        // Only the first hit starts the blinking.
+        if (!blinking)
+        {
+            blinking = true;
+            StartCoroutine(Destroy());
+        }
     }
 
     private IEnumerator Destroy()

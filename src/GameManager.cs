@@ -690,6 +690,8 @@ public class GameManager : MonoBehaviour
         caveFoundInCurrentLevel = true;
         fromBonusLevel = true;
         fromBonusLevelX = false;
+        // EnterBonusLevel left the bonus scene's name here; without "Bonus" it names the level.
+        nextSceneName = nextSceneName.Replace("Bonus", "");
         LoadSceneByName(nextSceneName);
     }
     public void FartAtMelusina()

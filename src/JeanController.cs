@@ -398,6 +398,7 @@ public class JeanController : MonoBehaviour
         thePlayer.invincible = true;
 
         moveSpeed = 0f;
+        myRigidBody.velocity = Vector3.zero;
         myAnimator.SetBool("Run", false);
 
         myAnimator.SetBool("Injured", true);

@@ -243,8 +243,12 @@ public class KollesController : MonoBehaviour
         yield return new WaitForEndOfFrame();
         myAnimator.SetTrigger("Jump");
         yield return new WaitForEndOfFrame();
-        Instantiate(myBullet, bulletSpawnTransform.position, bulletSpawnTransform.rotation);
-        Instantiate(saltParticles, bulletSpawnTransform.position, bulletSpawnTransform.rotation);
+        // Nothing is fired once the boss has died.
+        if (isAlive)
+        {
+            Instantiate(myBullet, bulletSpawnTransform.position, bulletSpawnTransform.rotation);
+            Instantiate(saltParticles, bulletSpawnTransform.position, bulletSpawnTransform.rotation);
+        }
         yield return new WaitForSeconds(breakTime);
         running = true;
 
@@ -309,6 +313,7 @@ public class KollesController : MonoBehaviour
         bossUI.SetActive(false);
 
         moveSpeed = 0f;
+        myRigidBody.velocity = Vector3.zero;
         myAnimator.SetBool("Run", false);
         thePlayer.canMove = false;
         thePlayer.invincible = true;

@@ -199,6 +199,20 @@ public class LevelEnd : MonoBehaviour
 
         signSound.Play();
 
+        // Scene build index minus 3 is the level number; it must also be valid for the next-level
+        // unlock below.
+        gameManager.lastPlayedLevel = SceneManager.GetActiveScene().buildIndex - 3;
+
+        if (gameManager.allSigisFound)
+        {
+            gameManager.sigiFoundInLevels[gameManager.lastPlayedLevel] = true;
+        }
+
+        if (gameManager.caveFoundInCurrentLevel)
+        {
+            gameManager.cavesFound[gameManager.lastPlayedLevel] = true;
+        }
+
         // The percentage is only computed when a best time is set.
         if(GameManager.instance.bestTimeEver != 0)
         {
@@ -237,20 +251,6 @@ public class LevelEnd : MonoBehaviour
         theCamera.theCamera.FollowVertical = false;
 
         thePlayer.runRight = true;
-
-        // Scene build index minus 3 is the level number; it must also be valid for the next-level
-        // unlock below.
-        gameManager.lastPlayedLevel = SceneManager.GetActiveScene().buildIndex - 3;
-
-        if (gameManager.allSigisFound)
-        {
-            gameManager.sigiFoundInLevels[gameManager.lastPlayedLevel] = true;
-        }
-
-        if (gameManager.caveFoundInCurrentLevel)
-        {
-            gameManager.cavesFound[gameManager.lastPlayedLevel] = true;
-        }
 
         gameManager.unlockedLevels[gameManager.lastPlayedLevel + 1] = true;
 

@@ -63,6 +63,8 @@ public class LevelSelectController : MonoBehaviour
         }
         currentLevelPosition = lastPlayedLevel;
         transform.position = theLevels[lastPlayedLevel].position;
+        // Stays the marker's own level when SetTargets finds no level after it.
+        nextTarget = theLevels[lastPlayedLevel];
 
         startPosition = this.transform;
 

@@ -241,8 +241,6 @@ public class PlayerController : MonoBehaviour
             }
             else
             {
-                // EnterBonusLevel left the bonus scene's name here, so name the level to go back to.
-                GameManager.instance.nextSceneName = SceneManager.GetActiveScene().name.Replace("Bonus", "");
                 GameManager.instance.ExitBonusLevel();
             }
         }

@@ -526,6 +526,7 @@ public class LevelTests : GameTest
         gameManager.bestTimeEver = 500;
         gameManager.allSigisFound = true;
         gameManager.caveFoundInCurrentLevel = true;
+        for (int i = 4; i < 12; i++) gameManager.cavesFound[i] = gameManager.sigiFoundInLevels[i] = true;
         manager.coinCount = 42;
 
         Touch(player, Find<LevelEnd>());
@@ -533,7 +534,7 @@ public class LevelTests : GameTest
         Assert.Null(Find<ObjectsTrackingController>());
         Assert.False(player.canMove);
         Assert.Equal(42, gameManager.currentCoins);
-        Assert.True(gameManager.finalScore >= 1);
+        Assert.Equal(39, gameManager.finalScore);
         Host.RunFor(0.7f);
         Assert.True(player.myAnimator.GetBool("Dance"));
         Assert.True(Find<MusicController>().stingerMusic.isPlaying);

@@ -230,6 +230,20 @@ public class MenuTests : GameTest
         input.Press("Left");
         Host.RunFor(0.3f);
         Assert.Equal(0f, Named("SigiLevelSelect").transform.position.x, 2);
+
+        // A map one entry shorter than unlockedLevels, after Level19 is done.
+        Host.SetBuilder("LevelSelect", () =>
+        {
+            Scenes.LevelSelect();
+            var map = Object.FindObjectOfType<LevelSelectController>();
+            map.theLevels = map.theLevels.Take(20).ToArray();
+        });
+        gameManager.unlockedLevels[20] = true;
+        gameManager.lastPlayedLevel = 19;
+        Host.LoadScene("LevelSelect");
+        Host.RunFor(1.2f);
+        Assert.Equal(38f, Named("SigiLevelSelect").transform.position.x);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
