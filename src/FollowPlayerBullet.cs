@@ -16,7 +16,7 @@ public class FollowPlayerBullet : MonoBehaviour
     /// Moves onto the player each frame, starting a new coroutine every time. A PlayerController
     /// must exist in the scene when Start runs.
     /// </summary>
-    System.Collections.IEnumerator FollowPlayerCo()
+    IEnumerator FollowPlayerCo()
     {
         transform.position = thePlayer.transform.position;
         yield return null;

@@ -243,13 +243,13 @@ public class GameManager : MonoBehaviour
         StartCoroutine(LoadSceneAsynchCo(0,sceneName));
     }
 
-    private System.Collections.IEnumerator LoadSceneAsynchCo(int sceneIndex, string sceneName)
+    private IEnumerator LoadSceneAsynchCo(int sceneIndex, string sceneName)
     {
         yield return FadeOutCo();
         if(sceneIndex != 0) SceneManager.LoadSceneAsync(sceneIndex); else SceneManager.LoadSceneAsync(sceneName);
     }
 
-    private System.Collections.IEnumerator FadeOutCo()
+    private IEnumerator FadeOutCo()
     {
         // Stops any running fade-in so the two coroutines don't fight over the overlay alpha.
         if (fadeInRoutine != null) StopCoroutine(fadeInRoutine);
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
         fadeInRoutine = StartCoroutine(FadeInCo());
     }
 
-    private System.Collections.IEnumerator FadeInCo()
+    private IEnumerator FadeInCo()
     {
         yield return null;
         pixelation = FindObjectOfType<Pixelation>();

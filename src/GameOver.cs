@@ -63,7 +63,7 @@ public class GameOver : MonoBehaviour
         gameManager.FadeIn();
     }
 
-    private System.Collections.IEnumerator PlayerCanClick() 
+    private IEnumerator PlayerCanClick() 
     {
         yield return new WaitForSeconds(1);
         playerCanClick = true; //To allow playable intro and not being able to skip timeless sigi level

@@ -90,7 +90,7 @@ public class GameWon : MonoBehaviour
         StartCoroutine(UpdateLeaderBoardsCo());
     }
 
-    private System.Collections.IEnumerator UpdateLeaderBoardsCo()
+    private IEnumerator UpdateLeaderBoardsCo()
     {
         // Waits three frames and then 1.5 s of real time, unaffected by timeScale, before updating
         // the time leaderboard.
@@ -102,7 +102,7 @@ public class GameWon : MonoBehaviour
         yield return null;
     }
 
-    private System.Collections.IEnumerator PlayerCanClick()
+    private IEnumerator PlayerCanClick()
     {
         yield return new WaitForSeconds(1);
         playerCanClick = true; //To allow playable intro and not being able to skip timeless sigi level
