@@ -45,22 +45,20 @@ public class FishController : MonoBehaviour
         {
             if (myRigidBody.velocity.y < 0)
             {
-                float _currentAngle = 0f;
                 // Tilt grows with falling speed and caps at 90 degrees from 12 units/s onward,
                 // e.g. -6 gives 45. Only a full 90 marks the fish as out of water.
-                _currentAngle = Mathf.Lerp(0, 90, Mathf.Abs(myRigidBody.velocity.y / 12f));
-                transform.rotation = Quaternion.Euler(0, 0, _currentAngle);
+                float currentAngle = Mathf.Lerp(0, 90, Mathf.Abs(myRigidBody.velocity.y / 12f));
+                transform.rotation = Quaternion.Euler(0, 0, currentAngle);
 
-                if (_currentAngle == 90)
+                if (currentAngle == 90)
                 {
                     outOfWater = true;
                 }
             }
             else if (myRigidBody.velocity.y > 0)
             {
-                float _currentAngle = 0f;
-                _currentAngle = Mathf.Lerp(0, -90, Mathf.Abs(myRigidBody.velocity.y / 12f));
-                transform.rotation = Quaternion.Euler(0, 0, _currentAngle);
+                float currentAngle = Mathf.Lerp(0, -90, Mathf.Abs(myRigidBody.velocity.y / 12f));
+                transform.rotation = Quaternion.Euler(0, 0, currentAngle);
             }
         }
     }
