@@ -339,10 +339,10 @@ public class GameManager : MonoBehaviour
         AndroidJavaObject uiModeManager = activity.Call<AndroidJavaObject>("getSystemService", uiServiceObject);
         int currentModeType = uiModeManager.Call<int>("getCurrentModeType");
         AndroidJavaClass configuration = new AndroidJavaClass("android.content.res.Configuration");
-        int TELEVISION = configuration.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
+        int televisionModeType = configuration.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
 
         //If the type of device is an AndroidTV device then...
-        if (TELEVISION == currentModeType)
+        if (televisionModeType == currentModeType)
         {
             Debug.Log("AndroidTV device");
             SaveTouchScreenSettings(false);

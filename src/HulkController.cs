@@ -310,10 +310,10 @@ public class HulkController : MonoBehaviour {
         }
 
         if (isAlive) {
-            // inNumber runs 0 to 4, so a stomp sequence follows with 2 in 5 chance and another
+            // randomNumber runs 0 to 4, so a stomp sequence follows with 2 in 5 chance and another
             // jump with 3 in 5.
-            int inNumber = Random.Range(0, 5);
-            if (inNumber < 2) {
+            int randomNumber = Random.Range(0, 5);
+            if (randomNumber < 2) {
                 StartCoroutine(ThumpCo());
             } else {
                 StartCoroutine(JumpCo());

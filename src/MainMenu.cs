@@ -49,7 +49,7 @@ public class MainMenu : MonoBehaviour
     /// Holds the localized touch-control state word built by UpdateTouchSettings before it is
     /// joined to the "current setting" prefix.
     /// </summary>
-    private string tempString;
+    private string touchControlsState;
     public Text currentSettingsText;
     private string[] touchControlsCurrentSettings;
 
@@ -490,53 +490,53 @@ public class MainMenu : MonoBehaviour
         if (activeLanguage == 0)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Hide controls";
+                touchControlsState = "Hide controls";
             else
-                tempString = "Display controls";
+                touchControlsState = "Display controls";
         }
         else if(activeLanguage == 1)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Cacher";
+                touchControlsState = "Cacher";
             else
-                tempString = "Afficher";
+                touchControlsState = "Afficher";
         }
         else if (activeLanguage == 2)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Ausblenden";
+                touchControlsState = "Ausblenden";
             else
-                tempString = "Einblenden";
+                touchControlsState = "Einblenden";
         }
         else if (activeLanguage == 3)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Ausblenden";
+                touchControlsState = "Ausblenden";
             else
-                tempString = "Ablenden";
+                touchControlsState = "Ablenden";
         }
         else if (activeLanguage == 4)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Ocultar controles";
+                touchControlsState = "Ocultar controles";
             else
-                tempString = "Mostrar controles";
+                touchControlsState = "Mostrar controles";
         }
         else if (activeLanguage == 5)
         {
             if (!gameManager.touchSceenControls)
-                tempString = "Ocultar controles";
+                touchControlsState = "Ocultar controles";
             else
-                tempString = "Mostrar controles";
+                touchControlsState = "Mostrar controles";
         }
 
         // All six prefixes are built with the same word; only the active one is shown.
-        touchControlsCurrentSettings[0] = "Current setting: " + tempString;
-        touchControlsCurrentSettings[1] = "Configuration actuelle: " + tempString;
-        touchControlsCurrentSettings[2] = "Aktuelle Einstellung: " + tempString;
-        touchControlsCurrentSettings[3] = "Aktuell Astellung: " + tempString;
-        touchControlsCurrentSettings[4] = "Configuración actual: " + tempString;
-        touchControlsCurrentSettings[5] = "Configuração atual: " + tempString;
+        touchControlsCurrentSettings[0] = "Current setting: " + touchControlsState;
+        touchControlsCurrentSettings[1] = "Configuration actuelle: " + touchControlsState;
+        touchControlsCurrentSettings[2] = "Aktuelle Einstellung: " + touchControlsState;
+        touchControlsCurrentSettings[3] = "Aktuell Astellung: " + touchControlsState;
+        touchControlsCurrentSettings[4] = "Configuración actual: " + touchControlsState;
+        touchControlsCurrentSettings[5] = "Configuração atual: " + touchControlsState;
 
         currentSettingsText.text = touchControlsCurrentSettings[activeLanguage];
     }
@@ -645,9 +645,9 @@ public class MainMenu : MonoBehaviour
     {
         // Reads the toggle itself rather than the argument, so this works as a parameterless UI
         // callback.
-        bool boolValue = shakeToggle.isOn;
-        GameManager.instance.SaveShakeSettings(boolValue);
-        Debug.Log("Screen Shake " + boolValue);
+        bool shakeOn = shakeToggle.isOn;
+        GameManager.instance.SaveShakeSettings(shakeOn);
+        Debug.Log("Screen Shake " + shakeOn);
 
     }
 }
