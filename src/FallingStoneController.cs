@@ -68,7 +68,7 @@ public class FallingStoneController : MonoBehaviour
 		if (other.tag == "Enemy")  {
 			// Hitting an enemy retags this stone as a bullet, presumably so other scripts treat it
 			// as damaging.
-			transform.gameObject.tag = "Bullet";
+			gameObject.tag = "Bullet";
 		}
 
 		if (canCrash)  {

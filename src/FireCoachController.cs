@@ -99,7 +99,7 @@ public class FireCoachController : MonoBehaviour
 		theLevelManager = FindObjectOfType<LevelManager>();
 		myRigidBody = GetComponent<Rigidbody2D>();
 		theSpriteRenderer = GetComponent<SpriteRenderer>();
-		theChimneyRenderer = (FindObjectOfType<ChimneyController>()).GetComponent<SpriteRenderer>();
+		theChimneyRenderer = FindObjectOfType<ChimneyController>().GetComponent<SpriteRenderer>();
 		myAnimator = GetComponent<Animator>();
 		zombieSpawner = GameObject.Find("ZombieSpawner").transform;
 		puffSound = GetComponent<AudioSource>();
@@ -254,10 +254,10 @@ public class FireCoachController : MonoBehaviour
 		// Zombies spawn after charges 3, 5, 7 and 9, skeletons after 5, 8, 10 and 15; both appear
 		// on charge 5.
 		if(bashcounter == 3 || bashcounter == 5 || bashcounter == 7 || bashcounter == 9)  {
-			Instantiate (zombie, zombieSpawner.transform.position, zombieSpawner.transform.rotation);			
+			Instantiate (zombie, zombieSpawner.position, zombieSpawner.rotation);			
 		}
 		if(bashcounter == 5 || bashcounter == 8 || bashcounter == 10 || bashcounter == 15)  {
-			Instantiate(skeleton, zombieSpawner.transform.position, zombieSpawner.transform.rotation);
+			Instantiate(skeleton, zombieSpawner.position, zombieSpawner.rotation);
 		}
 		}	
 	}

@@ -324,8 +324,8 @@ public class JeanController : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        GameObject bulletTemp = Instantiate(myBullet, bulletSpawnTransform.transform.position,
-        bulletSpawnTransform.transform.rotation);
+        GameObject bulletTemp = Instantiate(myBullet, bulletSpawnTransform.position,
+        bulletSpawnTransform.rotation);
 
         // Scale x of 1 negates the prefab speed and -1 keeps it, so the shot direction follows
         // facing.
@@ -346,7 +346,7 @@ public class JeanController : MonoBehaviour
         // 32 spawn a skeleton as well.
         if(bashcounter == 3 || bashcounter == 6 || bashcounter == 9 || bashcounter >= 12)
         {
-            Instantiate(zombie, zombieSpawner.transform.position, zombieSpawner.transform.rotation);
+            Instantiate(zombie, zombieSpawner.position, zombieSpawner.rotation);
         }
 
         if(bashcounter == 7)
@@ -358,7 +358,7 @@ public class JeanController : MonoBehaviour
 
         if(bashcounter == 8 || bashcounter == 16 || bashcounter == 24 || bashcounter == 32)
         {
-            Instantiate(skeleton, zombieSpawner.transform.position, zombieSpawner.transform.rotation);
+            Instantiate(skeleton, zombieSpawner.position, zombieSpawner.rotation);
         }
 
 

@@ -308,7 +308,7 @@ public class KollesController : MonoBehaviour
     /// </summary>
     IEnumerator BossDeath()
     {
-        theCamera.theCamera.AddCameraTarget(this.transform, .4f, .4f, 5f, Vector2.zero);
+        theCamera.theCamera.AddCameraTarget(transform, .4f, .4f, 5f, Vector2.zero);
 
         bossUI.SetActive(false);
 

@@ -115,7 +115,7 @@ public class LevelManager : MonoBehaviour
         {
             // The player and camera are moved in Awake so the first rendered frame already shows
             // the bonus exit position instead of the scene's spawn point.
-            thePlayer.GetComponent<Rigidbody2D>().transform.position = gameManager.bonusLevelExitPosition;
+            thePlayer.transform.position = gameManager.bonusLevelExitPosition;
             theCamera.transform.position = new Vector3(gameManager.bonusLevelExitPosition.x, gameManager.bonusLevelExitPosition.y, 
                 theCamera.transform.position.z);
             FindObjectOfType<ObjectsTrackingController>().KillObjects();

@@ -66,7 +66,7 @@ public class LevelSelectController : MonoBehaviour
         // Stays the marker's own level when SetTargets finds no level after it.
         nextTarget = theLevels[lastPlayedLevel];
 
-        startPosition = this.transform;
+        startPosition = transform;
 
         SetTargets();
 

@@ -43,7 +43,7 @@ public class MelusinaController : MonoBehaviour
 
     void Splash()
     {
-        Instantiate(splashParticle, splashParticleSpawner.transform.position, splashParticleSpawner.transform.rotation);
+        Instantiate(splashParticle, splashParticleSpawner.position, splashParticleSpawner.rotation);
         isSplashing = false;
     }
 

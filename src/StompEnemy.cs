@@ -25,7 +25,7 @@ public class StompEnemy : MonoBehaviour
             Instantiate(stompParticle, other.transform.position, other.transform.rotation);
             Destroy(other.gameObject);
             // Bounces the player upward after a stomp, keeping horizontal speed.
-            this.playerRigidBody.velocity = new Vector3(this.playerRigidBody.velocity.x, this.bounceForce, 0f);
+            playerRigidBody.velocity = new Vector3(playerRigidBody.velocity.x, bounceForce, 0f);
         }
     }
 }
